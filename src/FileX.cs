@@ -1,0 +1,23 @@
+using UnityEngine;
+
+using System.IO;
+
+public class FileX : MonoBehaviour {
+
+	public static bool Exist(string path)
+	{
+		// False for missing files, directories and invalid paths.
+		return File.Exists (path);
+	}
+	public static void WriteAllBytes(string path, byte[] bytes)
+	{
+		
+	}
+
+	public static byte[] ReadAllBytes(string path)
+	{
+		return null;
+
+
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class GooglePlayGameServicesManager : MonoBehaviour {
+
+	public static GooglePlayGameServicesManager Instance;
+
+	public string ScoreLeaderBoardId = "YOUR_SCORE_LEADERBOARD_ID";
+	public string GemsLeaderBoardId = "YOUR_GEMS_LEADERBOARD_ID";
+
+	public static bool isSignedIn = false;
+
+	// Use this for initialization
+	void Start () {
+		// Keeps the screen from dimming for the rest of the session.
+		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		// The last started instance wins, and Instance stays null until Start runs.
+		Instance = this;
+	}
+	
+	private void SignIn () {
+	}
+
+	public void ShowLeaderBoard()
+	{
+	}
+	public void SubmitHighScore(int score)
+	{
+	}
+	public void SubmitHighGems(int score)
+	{
+	}
+	
+	public void OnScoreUpload(bool data)
+	{
+		DebugX.Instance.Log("Score : " + data);
+	}
+	public void OnGemsUpload(bool data)
+	{
+		DebugX.Instance.Log("Gems : " + data);
+	}
+
+	private void OnAuthentication(bool success) 
+	{
+		isSignedIn = success;
+	}
+
+	/// <summary>
+	/// The first call writes 999 and returns false; later calls return true once 999 is stored.
+	/// </summary>
+	public static bool isFirstRun ()
+	{
+		int firstRun = 0;
+		if(CryptographyLib.CryptoPrefs.GetInt("IsFirstRun", out firstRun) && firstRun == 999)
+		{
+			return true;
+		}
+		CryptographyLib.CryptoPrefs.SetInt("IsFirstRun", 999);
+		return false;
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component: Start and Update do nothing, so attaching it has no effect.
+/// </summary>
+public class NewBehaviourScript : MonoBehaviour {
+
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+	
+	}
+}
