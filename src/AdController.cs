@@ -14,6 +14,7 @@ public class AdController : MonoBehaviour {
 	}
 	
 	private static bool adsInitiated = false;
+	private static AdBanner banner;
 
 	public AdLocation adLoc;
 	// Use this for initialization
@@ -37,16 +38,21 @@ public class AdController : MonoBehaviour {
 		if(adsInitiated) return;
 
 		adsInitiated = true;
+		banner = new AdBanner(GADBannerSize.SMART_BANNER, adLocation == AdLocation.TOP);
 	}
 
 	public static bool isVisible
 	{
 		get{
-			return false;
+			return banner != null && banner.isVisible;
 		}
 	}
 
 	public static void ShowAds (bool show)
 	{
+		if(show)
+			banner.Show();
+		else
+			banner.Hide();
 	}
 }

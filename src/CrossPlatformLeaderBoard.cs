@@ -21,10 +21,12 @@ public class CrossPlatformLeaderBoard : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		Login();
 	}
 	
 	private void Login () 
 	{
+		GooglePlayConnection.instance.connect(LoginCallBack);
 	}
 	private void LoginCallBack(bool success)
 	{
@@ -38,6 +40,11 @@ public class CrossPlatformLeaderBoard : MonoBehaviour
 
 	public void ShowLeaderBoard()
 	{
+		// Signs in first when needed.
+		if(!isLoggedIn())
+			Login();
+		if(isLoggedIn())
+			SA_Singleton<GooglePlayManager>.instance.ShowLeaderBoardById(HighScoreID);
 	}
 	public void UploadScore (int score, string leaderBoardID)
 	{

@@ -24,5 +24,6 @@ public class DebugX : MonoBehaviour {
 
 	public virtual void Log(string data)
 	{
+		Debug.Log(data);
 	}
 }

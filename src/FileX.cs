@@ -11,13 +11,11 @@ public class FileX : MonoBehaviour {
 	}
 	public static void WriteAllBytes(string path, byte[] bytes)
 	{
-		
+		File.WriteAllBytes(path, bytes);
 	}
 
 	public static byte[] ReadAllBytes(string path)
 	{
-		return null;
-
-
+		return File.ReadAllBytes(path);
 	}
 }

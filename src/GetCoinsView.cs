@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class GetCoinsView : MonoBehaviour 
 {
@@ -33,8 +34,24 @@ public class GetCoinsView : MonoBehaviour
         Resources.UnloadUnusedAssets();
 	}
 
+	/// <summary>
+	/// One item a product ID; its buy button is named with the ID, which contains "com.", so a tap
+	/// sends Action_Buy with it.
+	/// </summary>
 	void BuildScrollView () 
 	{
+		DestroyPreviousOnes();
+		List<string> ids = IOSInApp.Instance.productIDs;
+		for(int i=0;i<ids.Count;++i)
+		{
+			GameObject go = Instantiate(itemPrefab) as GameObject;
+			go.name = "_Clone_Item_" + i;
+			go.transform.parent = ScrollParent;
+			go.transform.localPosition = item1Ref.localPosition + Gap * i;
+			ItemPrefab item = go.GetComponent<ItemPrefab>();
+			item.BuyBtn.name = ids[i];
+			item.TitleTextMesh.text = ids[i];
+		}
 	}
 
 	void Check()
@@ -47,5 +64,9 @@ public class GetCoinsView : MonoBehaviour
 	
 	void Action_Buy(string id)
 	{
+		if(id == IOSInApp.Instance.productIDs[0])
+			IOSInApp.Instance.BuyDoublePack();
+		else
+			Billing.Buy(id, null);
 	}
 }

@@ -15,19 +15,24 @@ public class GooglePlayGameServicesManager : MonoBehaviour {
 		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
 		// The last started instance wins, and Instance stays null until Start runs.
 		Instance = this;
+		SignIn();
 	}
 	
 	private void SignIn () {
+		GooglePlayConnection.instance.connect(OnAuthentication);
 	}
 
 	public void ShowLeaderBoard()
 	{
+		SA_Singleton<GooglePlayManager>.instance.ShowLeaderBoardById(ScoreLeaderBoardId);
 	}
 	public void SubmitHighScore(int score)
 	{
+		OnScoreUpload(SA_Singleton<GooglePlayManager>.instance.SubmitScoreById(ScoreLeaderBoardId, score));
 	}
 	public void SubmitHighGems(int score)
 	{
+		OnGemsUpload(SA_Singleton<GooglePlayManager>.instance.SubmitScoreById(GemsLeaderBoardId, score));
 	}
 	
 	public void OnScoreUpload(bool data)

@@ -8,7 +8,9 @@ public class IOSInApp : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-	
+		Instance = this;
+		FetchIDs();
+		LoadPurchases();
 	}
 	
 	public string testURL = "http://localhost/FateOfFreedom/inapp.php";
@@ -21,8 +23,18 @@ public class IOSInApp : MonoBehaviour
 		StartCoroutine(SetDefaultIDs());
 	}
 	
+	/// <summary>
+	/// Buys the double-coins product, the default ID that FetchIDs puts first.
+	/// </summary>
 	public void BuyDoublePack()
 	{
+		Billing.Buy(productIDs[0], DoubleCoinsPaid);
+	}
+
+	void DoubleCoinsPaid(bool paid)
+	{
+		if(paid)
+			GameResetDelegate.DoubleCoins = 2;
 	}
 
 	IEnumerator SetDefaultIDs()
@@ -55,5 +67,6 @@ public class IOSInApp : MonoBehaviour
 
 	public void LoadPurchases()
 	{
+		DoubleCoinsPaid(Billing.Owns(productIDs[0]));
 	}
 }

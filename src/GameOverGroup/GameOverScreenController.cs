@@ -51,6 +51,7 @@ namespace GameOverGroup
         public static  GameOverScreen Instance;
 
         private bool fullScreenAdAvailable;
+        private FullScreenAd fullScreenAd;
 		int adFunctionCallCounter;
 		int adCallThreshold = 3;
 		private string picLink = "http://cdn.example/g/icon/fateoffreedom_1.png";
@@ -105,7 +106,10 @@ namespace GameOverGroup
         {   get { return fullScreenAdAvailable; } }
 
         public void LoadFullScreen()
-        {}
+        {
+			fullScreenAd = new FullScreenAd();
+			fullScreenAd.Load(() => fullScreenAdAvailable = true);
+		}
         
         public bool CanShowFullScreen()
         {
@@ -123,6 +127,12 @@ namespace GameOverGroup
         
         public void ShowFullScreen()
         {
+			// A loaded ad shows once.
+			if(isFullScreenAdAvailable)
+			{
+				fullScreenAd.Show();
+				fullScreenAdAvailable = false;
+			}
         }
 	    
 		/////////////////////
