@@ -80,6 +80,9 @@ public class ComponentTests : Play
 		recorder._recordList.Add(recorder.transform);
 		recorder.gameObject.AddComponent<Rigidbody>();
 		recorder.gameObject.AddComponent<ApplyForce>();
+		Transform2Animation everyFrame = recorder.gameObject.AddComponent<Transform2Animation>();
+		everyFrame._recordList.Add(recorder.transform);
+		everyFrame.StartRecording();
 		Host.Frame();
 		Host.Key(KeyCode.S);
 		var heights = new List<float>();
@@ -90,8 +93,13 @@ public class ComponentTests : Play
 		AnimationCurve y = recorder.generatedAnimationClip.GetCurve("", "localPosition.y");
 		Assert.InRange(y.keys.Length, 3, 20);
 		Assert.InRange(heights.Max(), 200, 250);
+		everyFrame.BuildAnimationClip();
+		AnimationCurve everyFrameY = everyFrame.generatedAnimationClip.GetCurve("", "localPosition.y");
 		for (int frame = 0; frame < heights.Count; frame++)
+		{
 			Assert.Equal(heights[frame], y.Evaluate((frame + 1) / 30f), 15f);
+			Assert.Equal(heights[frame], everyFrameY.Evaluate((frame + 1) / 30f), 15f);
+		}
 	}
 
 	[Fact]
@@ -162,7 +170,7 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void ScreenAndCameraHelpers()
+	public void PositionButtonOcclusionCullingAndFindCameras()
 	{
 		Host.Resize(450, 800);
 		PositionButton button = Make<PositionButton>("Button");
@@ -216,20 +224,40 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void SmallHelpers()
+	public void QuoteLinesBecomeTextAndAColouredAuthor()
 	{
 		Assert.Equal("Be brave\n[FCAF18]Someone[-]", new GameOverGroup.QuoteList("Be brave\u0002Someone\n").GetRandom());
+	}
+
+	[Fact]
+	public void TimeXSetsItsSlotsTo1()
+	{
 		TimeX.time[5] = 0;
 		Make<TimeX>("Time");
 		Host.Frame();
 		Assert.All(TimeX.time, slot => Assert.Equal(1, slot));
+	}
+
+	[Fact]
+	public void IsFirstRunIsFalseOnceThenTrue()
+	{
 		Assert.False(GooglePlayGameServicesManager.isFirstRun());
 		Assert.True(GooglePlayGameServicesManager.isFirstRun());
+	}
+
+	[Fact]
+	public void FileXWritesAndReadsBackBytes()
+	{
 		string path = Path.Combine(Path.GetTempPath(), "filex-test.bin");
 		FileX.WriteAllBytes(path, new byte[] { 1, 2, 3 });
 		Assert.True(FileX.Exist(path));
 		Assert.Equal(new byte[] { 1, 2, 3 }, FileX.ReadAllBytes(path));
 		Assert.False(FileX.Exist(path + ".missing"));
+	}
+
+	[Fact]
+	public void TheSimplifierDropsPointsOnALineAndKeepsACorner()
+	{
 		var line = new List<Vector2> { new Vector2(0, 0), new Vector2(1, 1), new Vector2(2, 2), new Vector2(3, 1), new Vector2(4, 0) };
 		Assert.Equal(new[] { line[0], line[2], line[4] }, PointSimplifier.RamerDouglasPeucker(line, 0.1f, 0, -1));
 	}
