@@ -205,6 +205,8 @@ public class MainSceneTests : Play
 			Assert.Equal(run == 3, Printed.Contains("Ad: full-screen ad shown"));
 		}
 		Assert.NotNull(GameObject.Find("StartGame"));
+		Scene.Tap("Shop");
+		Assert.Single(Printed.Split('\n'), line => line.Contains("Ad: full-screen ad shown"));
 		Assert.Equal((0f, 5.4f, 0f), (Player.position.x, Player.position.y, Player.position.z));
 		Assert.False(PlayerController.Instance.enabled);
 		Assert.Contains("Sound: Background music", Printed);
