@@ -11,6 +11,22 @@ public class MainSceneTests : Play
 {
 	static T[] All<T>() where T : Object => (T[])Object.FindObjectsOfType(typeof(T));
 
+	// Knives cannot end a run that only checks what it tests.
+	static void StartInvincibleRun()
+	{
+		Load();
+		Scene.Tap("StartGame");
+		PowerManager.isInvinsibles = true;
+	}
+
+	// Runs until a knife hit, then until the game-over screen has opened.
+	static void PlayUntilGameOver()
+	{
+		Scene.Tap("StartGame");
+		RunUntil(() => PlayerController.gameOver, 30);
+		Host.Run(3);
+	}
+
 	[Fact]
 	public void LoadShowsTheMainMenuAndReadsTheStoredGems()
 	{
@@ -50,9 +66,7 @@ public class MainSceneTests : Play
 	[Fact]
 	public void SwipesChangeLaneWithinTheThreeLanesAndJump()
 	{
-		Load();
-		Scene.Tap("StartGame");
-		PowerManager.isInvinsibles = true;
+		StartInvincibleRun();
 		Scene.Swipe("left");
 		Assert.Equal(-5, Player.position.x);
 		Scene.Swipe("left");
@@ -73,9 +87,7 @@ public class MainSceneTests : Play
 	[Fact]
 	public void MapTilesLeadTheRunAndAreReusedBehindIt()
 	{
-		Load();
-		Scene.Tap("StartGame");
-		PowerManager.isInvinsibles = true;
+		StartInvincibleRun();
 		Host.Run(40);
 		MapDecentralized[] tiles = All<MapDecentralized>();
 		Assert.InRange(tiles.Max(t => t.transform.position.z), Player.position.z + 450, Player.position.z + 550);
@@ -86,9 +98,7 @@ public class MainSceneTests : Play
 	[Fact]
 	public void PassingACoinGroupPicksUpItsCoins()
 	{
-		Load();
-		Scene.Tap("StartGame");
-		PowerManager.isInvinsibles = true;
+		StartInvincibleRun();
 		CoinsDecentralized group = null;
 		RunUntil(() => (group = All<CoinsDecentralized>().FirstOrDefault(g => !CoinsCreationManager.Instance.pool.Contains(g) && g.transform.position.z > Player.position.z + 30)) != null, 15);
 		SwipeToLane(group.transform.position.x);
@@ -104,9 +114,7 @@ public class MainSceneTests : Play
 	[Fact]
 	public void KnivesFlyAtThePlayerAndBurstItUnlessInvincible()
 	{
-		Load();
-		Scene.Tap("StartGame");
-		PowerManager.isInvinsibles = true;
+		StartInvincibleRun();
 		KnifeDecenteralized knife = null;
 		RunUntil(() => (knife = All<KnifeDecenteralized>().FirstOrDefault(k => k.enabled)) != null, 5);
 		float z = knife.transform.position.z;
@@ -123,9 +131,7 @@ public class MainSceneTests : Play
 	[Fact]
 	public void ObstaclesShowWithOneBlockHiddenAndAreRecycledBehind()
 	{
-		Load();
-		Scene.Tap("StartGame");
-		PowerManager.isInvinsibles = true;
+		StartInvincibleRun();
 		ObstacleDecenteralized obstacle = null;
 		RunUntil(() => (obstacle = All<ObstacleDecenteralized>().FirstOrDefault(o => !ObstacleGenerator.Instance.pool.Contains(o))) != null, 15);
 		Assert.Equal(2, obstacle.ToHide.Count(block => block.activeSelf));
@@ -137,9 +143,7 @@ public class MainSceneTests : Play
 	[Fact]
 	public void TouchingAPickupStartsItsPowerWithACountdown()
 	{
-		Load();
-		Scene.Tap("StartGame");
-		PowerManager.isInvinsibles = true;
+		StartInvincibleRun();
 		PowerDecentralized pickup = null;
 		RunUntil(() => (pickup = (PowerDecentralized)Object.FindObjectOfType(typeof(PowerDecentralized))) != null, 31);
 		SwipeToLane(pickup.transform.position.x);
@@ -197,9 +201,7 @@ public class MainSceneTests : Play
 		Load();
 		for (int run = 1; run <= 3; run++)
 		{
-			Scene.Tap("StartGame");
-			RunUntil(() => PlayerController.gameOver, 30);
-			Host.Run(3);
+			PlayUntilGameOver();
 			Assert.Equal(run == 3, Printed.Contains("Ad: full-screen ad loaded"));
 			Assert.True(Scene.Tap("GoHome"));
 			Assert.Equal(run == 3, Printed.Contains("Ad: full-screen ad shown"));
@@ -216,9 +218,7 @@ public class MainSceneTests : Play
 	public void GameOverInvitesAndPostsAfterLoggingIn()
 	{
 		Load();
-		Scene.Tap("StartGame");
-		RunUntil(() => PlayerController.gameOver, 30);
-		Host.Run(3);
+		PlayUntilGameOver();
 		Scene.Tap("FacebookInviteFriends");
 		Assert.Contains("Facebook: logged in", Printed);
 		Host.Run(1.9f);
