@@ -160,7 +160,7 @@ public class GameResetDelegate : MonoBehaviour
  		AssignText(GemsText,CollectedGems.ToString());
  			
 		// The first taunt plays 10 seconds after the start; PlayTaunt then reschedules itself
-		// until GameEnds cancels the SoundManager invokes.
+		// until GameEnds or GoToHome cancels the SoundManager invokes.
 		SoundManager.Instance.Invoke("PlayTaunt",10);
 
 
@@ -195,6 +195,8 @@ public class GameResetDelegate : MonoBehaviour
 		gameReset();			
 
 		gameEnd();
+		isGameRunning = false;
+		SoundManager.Instance.CancelInvoke();
 
 		ShowGameOver(false);
     	plrCntrl.enabled = false;

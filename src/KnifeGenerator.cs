@@ -75,6 +75,7 @@ public class KnifeGenerator : MonoBehaviour
 	}
 	void gameStart()
 	{
+		CancelInvoke("Create");
 		LastCreation = IdealLastCreation;
 		used = true;
 		InitDelay();

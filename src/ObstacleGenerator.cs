@@ -35,6 +35,7 @@ public class ObstacleGenerator : MonoBehaviour
 	}
 	void gameStart()
 	{
+		CancelInvoke("Create");
 		LastObstacleCreation = IdealLastObstacleCreation;
 		used = true;
 		InitAfterDelay();

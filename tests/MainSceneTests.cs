@@ -112,11 +112,13 @@ public class MainSceneTests : Play
 	}
 
 	[Fact]
-	public void KnivesFlyAtThePlayerAndBurstItUnlessInvincible()
+	public void KnivesAndObstaclesWaitTenSecondsThenKnivesFlyAtThePlayerAndBurstItUnlessInvincible()
 	{
 		StartInvincibleRun();
+		for (float end = Time.time + 9.9f; Time.time < end; Host.Frame())
+			Assert.True(!All<KnifeDecenteralized>().Any(k => k.enabled) && All<ObstacleDecenteralized>().All(ObstacleGenerator.Instance.pool.Contains));
 		KnifeDecenteralized knife = null;
-		RunUntil(() => (knife = All<KnifeDecenteralized>().FirstOrDefault(k => k.enabled)) != null, 5);
+		RunUntil(() => (knife = All<KnifeDecenteralized>().FirstOrDefault(k => k.enabled)) != null, 1);
 		float z = knife.transform.position.z;
 		Host.Frame();
 		Assert.Equal(-50f / 30, knife.transform.position.z - z, 3);
@@ -133,7 +135,7 @@ public class MainSceneTests : Play
 	{
 		StartInvincibleRun();
 		ObstacleDecenteralized obstacle = null;
-		RunUntil(() => (obstacle = All<ObstacleDecenteralized>().FirstOrDefault(o => !ObstacleGenerator.Instance.pool.Contains(o))) != null, 15);
+		RunUntil(() => (obstacle = All<ObstacleDecenteralized>().FirstOrDefault(o => !ObstacleGenerator.Instance.pool.Contains(o))) != null, 25);
 		Assert.Equal(2, obstacle.ToHide.Count(block => block.activeSelf));
 		RunUntil(() => ObstacleGenerator.Instance.pool.Contains(obstacle), 30);
 		Assert.True(obstacle.transform.position.z + 10 < Player.position.z);
@@ -271,9 +273,15 @@ public class MainSceneTests : Play
 		Scene.Tap("Sound");
 		Assert.Equal("Off", Scene.Text("SoundText"));
 		Assert.Equal(0, AudioListener.volume);
+		Scene.Tap("Sound");
+		Assert.Equal(1, AudioListener.volume);
 		Scene.Tap("Home");
 		Assert.NotNull(GameObject.Find("StartGame"));
 		Assert.False(PowerManager.isPaused);
+		float score = GameResetDelegate.Instance.Score;
+		Host.Run(11);
+		Assert.Equal(score, GameResetDelegate.Instance.Score);
+		Assert.DoesNotContain("Sound: Knife taunt", Printed);
 	}
 
 	[Fact]
