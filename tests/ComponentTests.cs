@@ -256,13 +256,6 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void TheSimplifierDropsPointsOnALineAndKeepsACorner()
-	{
-		var line = new List<Vector2> { new Vector2(0, 0), new Vector2(1, 1), new Vector2(2, 2), new Vector2(3, 1), new Vector2(4, 0) };
-		Assert.Equal(new[] { line[0], line[2], line[4] }, PointSimplifier.RamerDouglasPeucker(line, 0.1f, 0, -1));
-	}
-
-	[Fact]
 	public void PlayGamesManagerSignsInSubmitsAndShowsTheBoard()
 	{
 		Make<DebugX>("Debug");

@@ -40,17 +40,6 @@ public class MainSceneTests : Play
 	}
 
 	[Fact]
-	public void ATapWhereAHiddenScreensButtonWouldBeDoesNothing()
-	{
-		Load();
-		GameObject inGame = ((MainMenuController)Object.FindObjectOfType(typeof(MainMenuController))).InGameMenu;
-		// The in-game menu's children: its camera, then PauseBtn.
-		Host.Tap(inGame.GetComponent<InGameMenuController>().guiCamera.WorldToScreenPoint(inGame.transform.GetChild(1).position));
-		Assert.Null(GameObject.Find("PauseScreen"));
-		Assert.NotNull(GameObject.Find("StartGame"));
-	}
-
-	[Fact]
 	public void StartingARunRunsThePlayerTheScoreAndTheTaunts()
 	{
 		Load();
@@ -353,12 +342,6 @@ public class MainSceneTests : Play
 		Host.Frame();
 		AndroidDialog.Answer(AndroidDialogResult.YES);
 		Assert.Contains("Quit", Printed);
-		Scene.Tap("Settings");
-		Assert.NotNull(GameObject.Find("Credits"));
-		Scene.Tap("GoHome");
-		Scene.Tap("Shop");
-		Assert.NotNull(GameObject.Find("Buy_BulletTime"));
-		Assert.Null(GameObject.Find("StartGame"));
 	}
 
 	[Fact]

@@ -1,4 +1,8 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -20,13 +24,22 @@ public class StoreTests : Play
 			Assert.Equal(new[] { store.productIDs[0], "com.example.one", "com.example.two" }, store.productIDs);
 			File.WriteAllText(ids, "");
 			store.FetchIDs();
-			Host.Frame();
+			Host.Run(0.1f);
 			Assert.Single(store.productIDs);
 		}
-		File.WriteAllText(ids, "com.example.one\n");
-		store.FetchIDs();
-		Host.Frame();
-		Assert.Single(store.productIDs);
+		// An error reply is not read, even when its body holds IDs.
+		using (var failing = new HttpListener())
+		{
+			failing.Prefixes.Add(store.RealURL);
+			failing.Start();
+			string body = "com.example.one";
+			for (int i = 0; i < 3; i++)
+				body = Convert.ToBase64String(Encoding.UTF8.GetBytes(body));
+			Task.Run(() => { HttpListenerResponse response = failing.GetContext().Response; response.StatusCode = 500; response.Close(Encoding.UTF8.GetBytes(body), false); });
+			store.FetchIDs();
+			Host.Run(0.1f);
+			Assert.Single(store.productIDs);
+		}
 	}
 
 	[Fact]

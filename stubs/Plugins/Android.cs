@@ -11,14 +11,9 @@ namespace UnionAssets.FLE
 {
 	public class CEvent
 	{
-		public readonly string name;
 		public readonly object data;
 
-		public CEvent(string name, object data)
-		{
-			this.name = name;
-			this.data = data;
-		}
+		public CEvent(object data) => this.data = data;
 	}
 }
 
@@ -49,7 +44,7 @@ public class AndroidDialog
 		open.Remove(dialog);
 		foreach ((string name, Action<CEvent> handler) in dialog.listeners)
 			if (name == "complete")
-				handler(new CEvent(name, result));
+				handler(new CEvent(result));
 	}
 }
 

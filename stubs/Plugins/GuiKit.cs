@@ -45,7 +45,7 @@ public class UIItemStorage : MonoBehaviour
 [System.Serializable]
 public class InvBaseItem
 {
-	public enum Slot { None, Weapon, Shield, Body }
+	public enum Slot { None, Weapon }
 
 	public int id;
 	public string name;
@@ -58,14 +58,12 @@ public class InvGameItem
 {
 	public enum Quality { Broken, Worn, Plain, Sturdy, Fine, Polished, Superior, Rare, Enchanted, Epic, Mythic, Legendary }
 
-	public readonly int id;
 	public readonly InvBaseItem baseItem;
 	public Quality quality = Quality.Sturdy;
 	public int itemLevel = 1;
 
 	public InvGameItem(int id, InvBaseItem baseItem)
 	{
-		this.id = id;
 		this.baseItem = baseItem;
 	}
 

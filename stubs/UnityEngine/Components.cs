@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5;
 		public bool orthographic, useOcclusionCulling = true;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
@@ -18,10 +18,10 @@ namespace UnityEngine
 		public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 		public float aspect => pixelRect.width / pixelRect.height;
 
-		// Half the width and height of the view at this depth.
+		// Half the width and height of the view at this depth; a perspective view spans the engine's default 60 degrees.
 		Vector2 HalfView(float depth)
 		{
-			float half = orthographic ? orthographicSize : MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2) * depth;
+			float half = orthographic ? orthographicSize : MathF.Tan(30 * Mathf.Deg2Rad) * depth;
 			return new Vector2(half * aspect, half);
 		}
 
@@ -56,7 +56,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material sharedMaterial;
 		internal bool visible;
 
@@ -70,14 +69,11 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	/// <summary>Moved each physics step by its velocity, and by gravity when it uses it.</summary>
+	/// <summary>A mass of 1, moved each physics step by its velocity, which gravity pulls down.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1;
-		public bool useGravity = true;
-
-		public void AddForce(Vector3 force) => velocity += force / mass * Time.fixedDeltaTime;
+		public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
 	}
 
 	public class TextMesh : Component

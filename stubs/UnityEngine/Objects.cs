@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object other) => this == other as Object;
 		public override int GetHashCode() => base.GetHashCode();
-		public override string ToString() => name;
 
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
 		public static void DontDestroyOnLoad(Object target) { }
@@ -54,8 +53,6 @@ namespace UnityEngine
 		internal bool active = true, isAsset;
 		public int layer;
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -136,7 +133,6 @@ namespace UnityEngine
 		public Renderer renderer => GetComponent<Renderer>();
 		public Collider collider => GetComponent<Collider>();
 		public Camera camera => GetComponent<Camera>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public AudioSource audio => GetComponent<AudioSource>();
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -236,6 +232,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
+		public void Translate(Vector3 translation, Space relativeTo) => position += translation;
 	}
 }

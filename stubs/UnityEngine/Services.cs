@@ -127,7 +127,7 @@ namespace UnityEngine
 				}
 				if (near <= far)
 				{
-					hitInfo = new RaycastHit { collider = collider, distance = near, point = ray.origin + ray.direction * near };
+					hitInfo = new RaycastHit { collider = collider };
 					maxDistance = near;
 				}
 			}
@@ -197,7 +197,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public sealed class AddComponentMenu : Attribute
