@@ -10,7 +10,7 @@ public class ApplyForce : MonoBehaviour {
 	/// <summary>
 	/// Looks up the object named "Name" on each press. A pushes it left and S pushes it up.
 	/// </summary>
-	void FixedUpdate () {
+	void Update () {
 
         if (Input.GetKeyDown(KeyCode.A))
         {

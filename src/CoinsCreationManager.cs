@@ -90,9 +90,9 @@ public class CoinsCreationManager : MonoBehaviour
 	void Create()
 	{
 		Vector3 v = NextRandomZPostion(70,100);
- 		// Only places a group within the camera's far plane of the player; otherwise it retries in
- 		// 0.2 to 0.6 seconds.
- 		if(v.z < playerTransform.position.z + cameraFar)
+ 		// Only places a group within the camera's far plane of the player, and only when one is in
+ 		// the pool; otherwise it retries in 0.2 to 0.6 seconds.
+ 		if(v.z < playerTransform.position.z + cameraFar && pool.Count > 0)
 		{
 			CoinsDecentralized ja = pool[UnityEngine.Random.Range(0,pool.Count)];
  			ja.ActivateTo(v);

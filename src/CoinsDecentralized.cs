@@ -5,6 +5,7 @@ using System.Collections.Generic;
 public class CoinsDecentralized : MonoBehaviour 
 {
 	Transform myTransform;
+	IEnumerator checkRoutine;
 	// Use this for initialization
 	
 	void Start () 
@@ -35,7 +36,8 @@ public class CoinsDecentralized : MonoBehaviour
 			if(!g.activeInHierarchy)
 					g.SetActive(true);
 	 		
- 			StopCoroutine(Check_Coroutine());
+ 			if(checkRoutine != null)
+ 				StopCoroutine(checkRoutine);
 	}
 	
 	void gameReset()
@@ -54,7 +56,7 @@ public class CoinsDecentralized : MonoBehaviour
 			CoinsCreationManager.Instance.pool.Remove(this);
 			myTransform.position = pos;
 			enabled = true;
-			StartCoroutine(Check_Coroutine());
+			StartCoroutine(checkRoutine = Check_Coroutine());
 	}
 	
 	

@@ -50,16 +50,16 @@ public class GooglePlayGameServicesManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The first call writes 999 and returns false; later calls return true once 999 is stored.
+	/// The first call writes 999 and returns true; later calls return false once 999 is stored.
 	/// </summary>
 	public static bool isFirstRun ()
 	{
 		int firstRun = 0;
 		if(CryptographyLib.CryptoPrefs.GetInt("IsFirstRun", out firstRun) && firstRun == 999)
 		{
-			return true;
+			return false;
 		}
 		CryptographyLib.CryptoPrefs.SetInt("IsFirstRun", 999);
-		return false;
+		return true;
 	}
 }

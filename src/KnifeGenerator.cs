@@ -75,7 +75,6 @@ public class KnifeGenerator : MonoBehaviour
 	}
 	void gameStart()
 	{
-		CancelInvoke("Create");
 		LastCreation = IdealLastCreation;
 		used = true;
 		InitDelay();
@@ -98,10 +97,10 @@ public class KnifeGenerator : MonoBehaviour
 	void Create()
 	{
 		Vector3 point = NextRandomZPostion(3,40);
-		// Points past the camera far plane wait until the player gets closer.
-		if( point.z < playerTransform.position.z + cameraFar)
+		// Points past the camera far plane wait until the player gets closer, and any point waits
+		// while every knife is in flight.
+		if( point.z < playerTransform.position.z + cameraFar && pool.Count > 0)
 		{
-			// The pool must hold at least one knife here or the index fails.
 			KnifeDecenteralized obj = pool[Random.Range(0,pool.Count)];
 			obj.ActivateTo(point);
 			LastCreation = point;

@@ -35,7 +35,6 @@ public class ObstacleGenerator : MonoBehaviour
 	}
 	void gameStart()
 	{
-		CancelInvoke("Create");
 		LastObstacleCreation = IdealLastObstacleCreation;
 		used = true;
 		InitAfterDelay();
@@ -85,7 +84,7 @@ public class ObstacleGenerator : MonoBehaviour
 	{
 		Vector3 point = NextRandomZPostion(30,400);
 		// Points past the camera far plane are held back until the player gets closer.
-		if( point.z < playerTransform.position.z + cameraFar)
+		if( point.z < playerTransform.position.z + cameraFar && pool.Count > 0)
 		{
 			ObstacleDecenteralized obj = pool[Random.Range(0, pool.Count)];
 			obj.ActivateTo(point);

@@ -201,6 +201,9 @@ public class PowerManager : MonoBehaviour
 			CurrentPowerStatus.Instance.HideSelf();
 		}
 		CancelInvoke("CreatePower");
+		// Deactivate_Bonus restarted the generators; outside a bonus they wait for gameStart.
+		knifeGenerator.CancelInvoke();
+		obsGenerator.CancelInvoke();
  	}
 
 	

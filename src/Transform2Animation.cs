@@ -23,6 +23,7 @@ public class Transform2Animation : MonoBehaviour {
 
 	public List<Transform> _recordList = new List<Transform>();
 	private bool isRecording;
+	private IEnumerator recordRoutine;
 	public bool IsRecording {
 		get { return isRecording; }
 	}
@@ -40,19 +41,21 @@ public class Transform2Animation : MonoBehaviour {
 		if(!isRecording) {
 			isRecording = true;
 			if(currentRecordInterval == RecordInterval.DeltaTime)
-				StartCoroutine(Record_DeltaTime());
+				StartCoroutine(recordRoutine = Record_DeltaTime());
 			else
-				StartCoroutine(Record_FixedDeltaTime());
+				StartCoroutine(recordRoutine = Record_FixedDeltaTime());
 		}
 	}
 	
 	/// <summary>
-	/// The coroutine ends at its next loop check; recordElements are kept so BuildAnimationClip can
-	/// still read them.
+	/// The coroutine is stopped at once, so a new recording never shares samples with it;
+	/// recordElements are kept so BuildAnimationClip can still read them.
 	/// </summary>
 	public void StopRecording() {
-		if(isRecording)
+		if(isRecording) {
 			isRecording = false;
+			StopCoroutine(recordRoutine);
+		}
 	}
 	
 	private IEnumerator Record_DeltaTime() {

@@ -239,10 +239,10 @@ public class ComponentTests : Play
 	}
 
 	[Fact]
-	public void IsFirstRunIsFalseOnceThenTrue()
+	public void IsFirstRunIsTrueOnceThenFalse()
 	{
-		Assert.False(GooglePlayGameServicesManager.isFirstRun());
 		Assert.True(GooglePlayGameServicesManager.isFirstRun());
+		Assert.False(GooglePlayGameServicesManager.isFirstRun());
 	}
 
 	[Fact]

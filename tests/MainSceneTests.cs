@@ -19,6 +19,19 @@ public class MainSceneTests : Play
 		PowerManager.isInvinsibles = true;
 	}
 
+	// With every pooled piece on the track far ahead, creation waits; once they are all far behind
+	// and back in the pool, it places one ahead again.
+	static void AllOnTheTrackThenBehind<T>(List<T> pool, Action<T, Vector3> activateTo, float seconds) where T : Component
+	{
+		T[] all = All<T>();
+		foreach (T piece in pool.ToArray())
+			activateTo(piece, Player.position + Vector3.forward * 1000);
+		Host.Run(seconds);
+		foreach (T piece in all)
+			piece.transform.position = Player.position + Vector3.back * 1000;
+		RunUntil(() => all.Any(piece => piece.transform.position.z > Player.position.z), 25);
+	}
+
 	// Runs until a knife hit, then until the game-over screen has opened.
 	static void PlayUntilGameOver()
 	{
@@ -98,6 +111,7 @@ public class MainSceneTests : Play
 		Host.Run(15);
 		Assert.True(CoinsCreationManager.Instance.pool.Contains(group) || group.transform.position.z > Player.position.z);
 		Assert.All(group.allCoins, coin => Assert.True(coin.activeSelf));
+		AllOnTheTrackThenBehind(CoinsCreationManager.Instance.pool, (group, at) => group.ActivateTo(at), 6);
 	}
 
 	[Fact]
@@ -114,6 +128,11 @@ public class MainSceneTests : Play
 		Host.Run(5);
 		Assert.False(PlayerController.gameOver);
 		Assert.All(All<KnifeDecenteralized>().Where(k => k.transform.position.z < Player.position.z - 20), k => Assert.Contains(k, KnifeGenerator.Instance.pool));
+		// With all twenty knives in flight, spawning waits until they come back.
+		foreach (KnifeDecenteralized k in All<KnifeDecenteralized>())
+			k.ActivateTo(Player.position + Vector3.forward * 200);
+		Host.Run(2.5f);
+		RunUntil(() => All<KnifeDecenteralized>().Any(k => k.enabled && k.transform.position.z > Player.position.z + 100), 3);
 		PowerManager.isInvinsibles = false;
 		RunUntil(() => PlayerController.gameOver, 20);
 		Assert.Contains("Sound: Fruit smash", Printed);
@@ -129,6 +148,7 @@ public class MainSceneTests : Play
 		RunUntil(() => ObstacleGenerator.Instance.pool.Contains(obstacle), 30);
 		Assert.True(obstacle.transform.position.z + 10 < Player.position.z);
 		Assert.All(obstacle.ToHide, block => Assert.True(block.activeSelf));
+		AllOnTheTrackThenBehind(ObstacleGenerator.Instance.pool, (obstacle, at) => obstacle.ActivateTo(at), 20);
 	}
 
 	[Fact]
