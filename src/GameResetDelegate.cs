@@ -272,8 +272,8 @@ public class GameResetDelegate : MonoBehaviour
 	
 	void Start()
 	{
-		// -1 keeps the screen from dimming during play.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen from dimming during play.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		ShowGameOver(false);
 	}
 

@@ -12,7 +12,7 @@ public class GooglePlayGameServicesManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Keeps the screen from dimming for the rest of the session.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// The last started instance wins, and Instance stays null until Start runs.
 		Instance = this;
 		SignIn();

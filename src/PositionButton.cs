@@ -13,7 +13,7 @@ public class PositionButton : MonoBehaviour
 		
 		if (doScale)
 		{
-			float aspect = (float)Screen.width / (float)Screen.height; 
+			float aspect = (float)Screen.width / Screen.height; 
 			
 			// Only screens narrower than 3:4 shrink. A 9:16 screen (0.5625) scales by 0.75.
 			if (aspect < 0.75f)
