@@ -21,7 +21,6 @@ public class ButtonClickAnimation :  MonoBehaviour
 		Material mat = renderer.sharedMaterial;
 		currentMaterial = new Material(mat);
 		Resources.UnloadAsset(mat);
-		mat = null;
 		Resources.UnloadUnusedAssets();
 		renderer.sharedMaterial = currentMaterial;
 		

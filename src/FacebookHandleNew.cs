@@ -61,11 +61,9 @@ public class FacebookHandleNew : MonoBehaviour
 
     public void Feed(string _link, string link_Name, string caption, string linkdescription, string _picLink)
     {
-		string _LinkOfApp = _link;
-		
         FB.Feed(
 			toId: string.Empty,
-			link: _LinkOfApp,
+			link: _link,
 			linkName: link_Name,
 			linkCaption: caption,
 			linkDescription: linkdescription,

@@ -21,11 +21,8 @@ namespace GameOverGroup
             {
                 string[] ele = split1[i].Split(sep1);
                 // A line without the separator has no second part and throws here.
-                string ele2 = ele[0] + "\n[FCAF18]" + ele[1] + "[-]";
-                quoteElements.Add( ele2) ;
-                ele = null;
+                quoteElements.Add(ele[0] + "\n[FCAF18]" + ele[1] + "[-]");
             }
-			split1 = null;
 			System.GC.Collect();
             totalSize = quoteElements.Count;
         }
@@ -78,8 +75,7 @@ namespace GameOverGroup
 			isVisible = true;
 			
 			// Relies on Awake having built quoteList before the first enable.
-			string quote = quoteList.GetRandom();
-			quoteLabel.text = quote;
+			quoteLabel.text = quoteList.GetRandom();
 			
 			SetScores();
 		}
