@@ -19,17 +19,17 @@ public class Velrevia_TweenController : MonoBehaviour {
     /// <summary>
     /// Logs an error and returns null when the ID was never added or has already been removed.
     /// </summary>
-    public static AnimateControl GetAnimateCntrolFromIndex(int animateID)
+    public static AnimateControl GetAnimateControlFromID(int animateID)
     {
-        AnimateControl _animCntrl;
+        AnimateControl animateControl;
 
-        if (!lst_AnimateControls.TryGetValue(animateID, out _animCntrl))
+        if (!lst_AnimateControls.TryGetValue(animateID, out animateControl))
         {
             Debug.LogError("AnimateControl of ID: " + animateID + " is either not created or is destroyed.");
-            return _animCntrl;
+            return animateControl;
         }
 
-        return _animCntrl;
+        return animateControl;
     }
 
     public static void DisposeAnimateControl(int animateID)
@@ -57,10 +57,10 @@ public class Velrevia_TweenController : MonoBehaviour {
         }
     }
 
-    public void Animate(Velrevia_TweenConstants.Mode mode, Transform trans, Vector3 TargetLocalPostion, float Speed
+    public void Animate(Velrevia_TweenConstants.Mode mode, Transform trans, Vector3 Target, float TimeLength
         , float startDelay, bool doRepeat, AnimationCurveXYZ PathOfAnimation, Vector3 CurveDeviation, Action callBack, int ID)
     {
-        StartCoroutine(Loop_Animate(mode, trans, TargetLocalPostion, Speed, startDelay, doRepeat, PathOfAnimation, CurveDeviation, callBack, ID));
+        StartCoroutine(Loop_Animate(mode, trans, Target, TimeLength, startDelay, doRepeat, PathOfAnimation, CurveDeviation, callBack, ID));
     }
 
 
@@ -68,15 +68,12 @@ public class Velrevia_TweenController : MonoBehaviour {
     /// Only LocalPosition, GlobalPosition and LocalScale are read or written. The Euler modes leave
     /// From at zero and move nothing, but they still call back once the time has run out.
     /// </summary>
-    IEnumerator Loop_Animate(Velrevia_TweenConstants.Mode mode, Transform trans, Vector3 TargetLocalPostion, float Speed, float startDelay, bool doRepeat, AnimationCurveXYZ PathOfAnimation, Vector3 CurveDeviation, Action callBack, int ID)
+    IEnumerator Loop_Animate(Velrevia_TweenConstants.Mode mode, Transform trans, Vector3 Target, float TimeLength, float startDelay, bool doRepeat, AnimationCurveXYZ PathOfAnimation, Vector3 CurveDeviation, Action callBack, int ID)
     {
         if (startDelay != 0)
         {
             yield return new WaitForSeconds(startDelay);
         }
-
-        // The Speed argument is used as the length of one pass in seconds, not as a rate.
-        float timeLength = Speed;
 
         Vector3 From = Vector3.zero;
 
@@ -101,16 +98,16 @@ public class Velrevia_TweenController : MonoBehaviour {
         float speedY = 0;
         float speedZ = 0;
 
-        // This is the change per second, and multiplying it by timeLength below gives back the
+        // This is the change per second, and multiplying it by TimeLength below gives back the
         // full distance. For example, with From.x 2, target 6 and length 2, speedX is 2 and the
         // offset is 4 times the curve value.
-        speedX = ((TargetLocalPostion.x - From.x) / timeLength);
-        speedY = ((TargetLocalPostion.y - From.y) / timeLength);
-        speedZ = ((TargetLocalPostion.z - From.z) / timeLength);
+        speedX = ((Target.x - From.x) / TimeLength);
+        speedY = ((Target.y - From.y) / TimeLength);
+        speedZ = ((Target.z - From.z) / TimeLength);
 
         float timeAnimationStarted = Time.time;
         float timeElasped = 0;
-        float inverseTimeLength = 1.0f / timeLength;
+        float inverseTimeLength = 1.0f / TimeLength;
 
         int repeatCounter = 0;
 
@@ -124,17 +121,17 @@ public class Velrevia_TweenController : MonoBehaviour {
             // deviation of 1, at 1 second of 2 newX is 2 + 4 * 0.5 = 4.
             if (repeatCounter == 0)
             {
-                newX = From.x + ((timeLength * speedX) * PathOfAnimation.CurveX.Evaluate((timeElasped) * inverseTimeLength) * CurveDeviation.x);
-                newY = From.y + ((timeLength * speedY) * PathOfAnimation.CurveY.Evaluate((timeElasped) * inverseTimeLength) * CurveDeviation.y);
-                newZ = From.z + ((timeLength * speedZ) * PathOfAnimation.CurveZ.Evaluate((timeElasped) * inverseTimeLength) * CurveDeviation.z);
+                newX = From.x + ((TimeLength * speedX) * PathOfAnimation.CurveX.Evaluate((timeElasped) * inverseTimeLength) * CurveDeviation.x);
+                newY = From.y + ((TimeLength * speedY) * PathOfAnimation.CurveY.Evaluate((timeElasped) * inverseTimeLength) * CurveDeviation.y);
+                newZ = From.z + ((TimeLength * speedZ) * PathOfAnimation.CurveZ.Evaluate((timeElasped) * inverseTimeLength) * CurveDeviation.z);
             }
             else
             {
                 // The return pass evaluates the curve at 1 - t, so the value comes back from the
                 // target to From.
-                newX = From.x + ((timeLength * speedX) * PathOfAnimation.CurveX.Evaluate(1 - ((timeElasped) * inverseTimeLength)) * CurveDeviation.x);
-                newY = From.y + ((timeLength * speedY) * PathOfAnimation.CurveY.Evaluate(1 - ((timeElasped) * inverseTimeLength)) * CurveDeviation.y);
-                newZ = From.z + ((timeLength * speedZ) * PathOfAnimation.CurveZ.Evaluate(1 - ((timeElasped) * inverseTimeLength)) * CurveDeviation.z);
+                newX = From.x + ((TimeLength * speedX) * PathOfAnimation.CurveX.Evaluate(1 - ((timeElasped) * inverseTimeLength)) * CurveDeviation.x);
+                newY = From.y + ((TimeLength * speedY) * PathOfAnimation.CurveY.Evaluate(1 - ((timeElasped) * inverseTimeLength)) * CurveDeviation.y);
+                newZ = From.z + ((TimeLength * speedZ) * PathOfAnimation.CurveZ.Evaluate(1 - ((timeElasped) * inverseTimeLength)) * CurveDeviation.z);
             }
 
 
@@ -142,7 +139,7 @@ public class Velrevia_TweenController : MonoBehaviour {
             // At the end of a pass, a repeating tween snaps to that pass's end value, flips
             // direction and restarts its clock. A single tween leaves the loop before this frame's
             // overshoot is written.
-            if (timeElasped >= timeLength)
+            if (timeElasped >= TimeLength)
             {
                 if (doRepeat)
                 {
@@ -151,15 +148,15 @@ public class Velrevia_TweenController : MonoBehaviour {
                     {
                         if (mode == Velrevia_TweenConstants.Mode.LocalPosition)
                         {
-                            trans.localPosition = TargetLocalPostion;
+                            trans.localPosition = Target;
                         }
                         else if (mode == Velrevia_TweenConstants.Mode.GlobalPosition)
                         {
-                            trans.position = TargetLocalPostion;
+                            trans.position = Target;
                         }
                         else if (mode == Velrevia_TweenConstants.Mode.LocalScale)
                         {
-                            trans.localScale = TargetLocalPostion;
+                            trans.localScale = Target;
                         }
                     }
                     else
@@ -206,7 +203,7 @@ public class Velrevia_TweenController : MonoBehaviour {
             // registry and never calls back.
             yield return new WaitForEndOfFrame();
 
-            AnimateControl animateCntrl = GetAnimateCntrolFromIndex(ID);
+            AnimateControl animateCntrl = GetAnimateControlFromID(ID);
             if (animateCntrl.AbortAnimation)
             {
                 animateCntrl.DisposeFromList();
@@ -218,15 +215,15 @@ public class Velrevia_TweenController : MonoBehaviour {
         // Snap to the exact target so the last frame leaves no gap before the callback.
         if (mode == Velrevia_TweenConstants.Mode.LocalPosition)
         {
-            trans.localPosition = TargetLocalPostion;
+            trans.localPosition = Target;
         }
         else if (mode == Velrevia_TweenConstants.Mode.GlobalPosition)
         {
-            trans.position = TargetLocalPostion;
+            trans.position = Target;
         }
         else if (mode == Velrevia_TweenConstants.Mode.LocalScale)
         {
-            trans.localScale = TargetLocalPostion;
+            trans.localScale = Target;
         }
 
         if (callBack != null)

@@ -39,7 +39,7 @@ public class ComponentTests : Play
 			xs.Add(moved.localPosition.x);
 		Assert.Equal(2, xs.Max(), 2);
 		Assert.True(xs[^1] < 1);
-		Velrevia_TweenController.GetAnimateCntrolFromIndex(id).Abort();
+		Velrevia_TweenController.GetAnimateControlFromID(id).Abort();
 		Host.Frame();
 		float x = moved.localPosition.x;
 		Host.Run(1);
