@@ -94,8 +94,8 @@ public class CoinsCreationManager : MonoBehaviour
  		// the pool; otherwise it retries in 0.2 to 0.6 seconds.
  		if(v.z < playerTransform.position.z + cameraFar && pool.Count > 0)
 		{
-			CoinsDecentralized ja = pool[UnityEngine.Random.Range(0,pool.Count)];
- 			ja.ActivateTo(v);
+			CoinsDecentralized coinGroup = pool[UnityEngine.Random.Range(0,pool.Count)];
+ 			coinGroup.ActivateTo(v);
 			LastCreation = v;
 			used = true;
 		}

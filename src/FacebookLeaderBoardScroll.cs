@@ -93,16 +93,16 @@ public class FacebookLeaderBoardScroll : MonoBehaviour
 			// Drag is divided by screen height; a full-height drag moves the target 20 units.
 			direction.y = direction.y/Screen.height;
 
-			Vector3 direction2 = NormalTarget + Vector3.up * direction.y * 20;
+			Vector3 target = NormalTarget + Vector3.up * direction.y * 20;
 			// Target y is clamped between 8.857521 and 8.857521 minus lastLocalY.
 			float max = 8.857521f - lastLocalY;
 			print("limit : " + max);
-			if(direction2.y >  max)
-				direction2.y = max;
-			else if(direction2.y < 8.857521f)
-				direction2.y = 8.857521f;
+			if(target.y >  max)
+				target.y = max;
+			else if(target.y < 8.857521f)
+				target.y = 8.857521f;
 
-			NormalTarget = direction2;
+			NormalTarget = target;
 		}
 	}
 	

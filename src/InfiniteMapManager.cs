@@ -103,9 +103,9 @@ public class InfiniteMapManager : MonoBehaviour
 		 if(UnityEngine.Random.Range(0,3) == 0)
 		if(ShouldCreateNewMap())
 		{
-			MapDecentralized g1 = GetMap();
+			MapDecentralized map = GetMap();
 	 		
-			g1.transform.position = lastCreatedPostion;	
+			map.transform.position = lastCreatedPostion;	
 		}
 	}
 	

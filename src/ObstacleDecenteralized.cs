@@ -13,7 +13,7 @@ public class ObstacleDecenteralized : MonoBehaviour
 	//////////////////////////
 	//////////////////////////
 	Transform myTransform;
-	Transform _plrTrnsfrm;
+	Transform _plrTransform;
 	void gameEnd()
 	{
 		CancelInvoke();
@@ -24,9 +24,9 @@ public class ObstacleDecenteralized : MonoBehaviour
 	}
 	public Transform playerTransform
 	{get{
-			if(!_plrTrnsfrm)
-				_plrTrnsfrm = ObstacleGenerator.Instance.playerTransform;
-			return _plrTrnsfrm;
+			if(!_plrTransform)
+				_plrTransform = ObstacleGenerator.Instance.playerTransform;
+			return _plrTransform;
 		}}
 
 	void Start () 

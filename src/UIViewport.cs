@@ -25,17 +25,17 @@ public class UIViewport : MonoBehaviour
 	{
 		if (topLeft != null && bottomRight != null)
 		{
-			Vector3 separation1 = sourceCamera.WorldToScreenPoint(topLeft.position);
-			Vector3 separation2 = sourceCamera.WorldToScreenPoint(bottomRight.position);
+			Vector3 topLeftOnScreen = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 bottomRightOnScreen = sourceCamera.WorldToScreenPoint(bottomRight.position);
 
 			// Marker screen points are divided by screen size; bottomRight gives y because screen
 			// y grows upward. Markers at (100,500) and (300,200) on 1000x1000 give rect (0.1, 0.2,
 			// 0.2, 0.3).
 			Rect rect = new Rect(
-				separation1.x / Screen.width,
-				 separation2.y / Screen.height,
-				(separation2.x - separation1.x) / Screen.width,
-				(separation1.y - separation2.y) / Screen.height);
+				topLeftOnScreen.x / Screen.width,
+				 bottomRightOnScreen.y / Screen.height,
+				(bottomRightOnScreen.x - topLeftOnScreen.x) / Screen.width,
+				(topLeftOnScreen.y - bottomRightOnScreen.y) / Screen.height);
 
 			// Orthographic size follows viewport height, so a 0.3 height gives 0.3 * fullSize.
 			float size = fullSize*rect.height;

@@ -13,15 +13,15 @@ namespace GameOverGroup
         List<string> quoteElements = new List<string>();
         public QuoteList(string rawData)
         {
-            char sep1 = '\u0002' ;
-            string[] split1 = rawData.Split('\n');
+            char separator = '\u0002' ;
+            string[] lines = rawData.Split('\n');
             // The last split part is skipped, so the text must end with a newline or its final
             // quote is lost.
-            for(int i=0;i< split1.Length - 1 ;++i)
+            for(int i=0;i< lines.Length - 1 ;++i)
             {
-                string[] ele = split1[i].Split(sep1);
+                string[] parts = lines[i].Split(separator);
                 // A line without the separator has no second part and throws here.
-                quoteElements.Add(ele[0] + "\n[FCAF18]" + ele[1] + "[-]");
+                quoteElements.Add(parts[0] + "\n[FCAF18]" + parts[1] + "[-]");
             }
 			System.GC.Collect();
             totalSize = quoteElements.Count;
