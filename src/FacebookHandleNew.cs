@@ -59,15 +59,15 @@ public class FacebookHandleNew : MonoBehaviour
         );
 	}
 
-    public void Feed(string _link, string link_Name, string caption, string linkdescription, string _picLink)
+    public void Feed(string link, string linkName, string caption, string linkDescription, string picLink)
     {
         FB.Feed(
 			toId: string.Empty,
-			link: _link,
-			linkName: link_Name,
+			link: link,
+			linkName: linkName,
 			linkCaption: caption,
-			linkDescription: linkdescription,
-        	picture: _picLink
+			linkDescription: linkDescription,
+        	picture: picLink
         );			
     }
 	

@@ -103,7 +103,7 @@ public class GameResetDelegate : MonoBehaviour
     		// counted only once the delayed call fires.
     		TotalGems += CollectedGems;
     		CryptoPrefs.SetInt("TotalGems",TotalGems);
-    		int ScoreCombinedWithGems = CollectedGems;
+    		int HighestGems = CollectedGems;
     		// Each gem is worth 2 points on top of the run score, e.g. Score 500.7 with 10 gems
     		// gives 500 + 20 = 520.
     		int ScoreWithfruitBonus = (int)Score+ (CollectedGems*2);
@@ -123,7 +123,7 @@ public class GameResetDelegate : MonoBehaviour
     			{
 					if(previousHighGems > CollectedGems) // if yes and gems are more than gem count of this time, assign high gems to this gems collected
 					{
-						ScoreCombinedWithGems = previousHighGems;
+						HighestGems = previousHighGems;
 					}
     			}
 
@@ -138,9 +138,9 @@ public class GameResetDelegate : MonoBehaviour
 
 				HighScore = ScoreWithfruitBonus;
 				CrossPlatformLeaderBoard.Instance.UploadScore(ScoreWithfruitBonus,CrossPlatformLeaderBoard.Instance.HighScoreID);
-  				CrossPlatformLeaderBoard.Instance.UploadScore(ScoreCombinedWithGems,CrossPlatformLeaderBoard.Instance.HighestGemsID);
+  				CrossPlatformLeaderBoard.Instance.UploadScore(HighestGems,CrossPlatformLeaderBoard.Instance.HighestGemsID);
 				
-				CryptoPrefs.SetInt("Gems",ScoreCombinedWithGems);
+				CryptoPrefs.SetInt("Gems",HighestGems);
 				CryptoPrefs.SetInt("Score",ScoreWithfruitBonus);
 
     		PlayerPrefs.Save();

@@ -45,7 +45,7 @@ public class ShopScreen : MonoBehaviour
 
 		// Stored durations grow in steps of 10, and 10 is used when a key is absent.
 		int Time_BulletTime = 10;
-		int Time_JetPack = 10;
+		int Time_BlackHole = 10;
 		int Time_MegaJump = 10;
 		int Multiply = 0;
 
@@ -64,9 +64,9 @@ public class ShopScreen : MonoBehaviour
 		_mutiplierText_CostText_ButtonObject [0].CostText.text = (Multiply * 3000) + string.Empty;
 
 		// This key pairs with index 1 and is the same key Action_Buy_UltimateMagnet writes.
-		if (!CryptoPrefs.GetInt ("Time_BlackHole", out Time_JetPack))
-			Time_JetPack = 10;
-		Multiply = (int)(Time_JetPack / 10f);
+		if (!CryptoPrefs.GetInt ("Time_BlackHole", out Time_BlackHole))
+			Time_BlackHole = 10;
+		Multiply = (int)(Time_BlackHole / 10f);
 
 		if (Multiply >= 30) {
 			_mutiplierText_CostText_ButtonObject [1].ButtonObject.SetActive(false);
@@ -138,14 +138,14 @@ public class ShopScreen : MonoBehaviour
 
 		// The price is parsed back from the cost label, so it depends on LoadData having written a
 		// plain integer there. int.Parse throws otherwise.
-		int CostText = int.Parse( _mutiplierText_CostText_ButtonObject[0].CostText.text);
+		int Cost = int.Parse( _mutiplierText_CostText_ButtonObject[0].CostText.text);
 		// A balance exactly equal to the cost is enough and leaves 0.
-		if( GameResetDelegate.TotalGems - CostText <0 )
+		if( GameResetDelegate.TotalGems - Cost <0 )
 		{
 			NotEnoughCoins();
 			return;
 		}
-		GameResetDelegate.TotalGems = GameResetDelegate.TotalGems - CostText;
+		GameResetDelegate.TotalGems = GameResetDelegate.TotalGems - Cost;
 		GameResetDelegate.Instance.SaveTotalGems ();
 		// Each purchase adds 10, raising the multiplier by 1 and the next cost by 3000.
 		Time_BulletTime += 10;
@@ -163,13 +163,13 @@ public class ShopScreen : MonoBehaviour
 			Time_MegaJump = 10;
 
 		// Same flow as bullet time, using index 2 and key "Time_MegaJump".
-		int CostText = int.Parse( _mutiplierText_CostText_ButtonObject[2].CostText.text);
-		if( GameResetDelegate.TotalGems - CostText <0 )
+		int Cost = int.Parse( _mutiplierText_CostText_ButtonObject[2].CostText.text);
+		if( GameResetDelegate.TotalGems - Cost <0 )
 		{
 			NotEnoughCoins();
 			return;
 		}
-		GameResetDelegate.TotalGems = GameResetDelegate.TotalGems - CostText;
+		GameResetDelegate.TotalGems = GameResetDelegate.TotalGems - Cost;
 		GameResetDelegate.Instance.SaveTotalGems ();
 		Time_MegaJump += 10;
 		CryptoPrefs.SetInt ("Time_MegaJump", Time_MegaJump);
@@ -179,21 +179,21 @@ public class ShopScreen : MonoBehaviour
 
 	void Action_Buy_UltimateMagnet()
 	{
-		int Time_JetPack =0;
-		if (!CryptoPrefs.GetInt ("Time_BlackHole", out Time_JetPack))
-			Time_JetPack = 10;
+		int Time_BlackHole =0;
+		if (!CryptoPrefs.GetInt ("Time_BlackHole", out Time_BlackHole))
+			Time_BlackHole = 10;
 
 		// Uses index 1 and key "Time_BlackHole", matching LoadData.
-		int CostText = int.Parse( _mutiplierText_CostText_ButtonObject[1].CostText.text);
-		if( GameResetDelegate.TotalGems - CostText <0 )
+		int Cost = int.Parse( _mutiplierText_CostText_ButtonObject[1].CostText.text);
+		if( GameResetDelegate.TotalGems - Cost <0 )
 		{
 			NotEnoughCoins();
 			return;
 		}
-		GameResetDelegate.TotalGems = GameResetDelegate.TotalGems - CostText;
+		GameResetDelegate.TotalGems = GameResetDelegate.TotalGems - Cost;
 		GameResetDelegate.Instance.SaveTotalGems ();
-		Time_JetPack += 10;
-		CryptoPrefs.SetInt ("Time_BlackHole", Time_JetPack);
+		Time_BlackHole += 10;
+		CryptoPrefs.SetInt ("Time_BlackHole", Time_BlackHole);
 		PlayerPrefs.Save ();
 		LoadData ();
 	}
